@@ -22,7 +22,7 @@ public static class GoogleAnalytics
 
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Failed }
 
 	public class ShowOptions
 	{
