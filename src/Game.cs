@@ -90,9 +90,9 @@ public class Game : MonoBehaviour {
 		}
 		
 		
-		// carParked stays true, so NextLevel runs every frame; its soundsucces guard keeps the ad
-		// and sound to once per scene load.
-		if (carParked){
+		// carParked stays true, so NextLevel runs every frame until the level is lost; its soundsucces
+		// guard keeps the ad and sound to once per scene load.
+		if (carParked && !crashed && !outOfTime){
 			NextLevel();
 		}
 		

@@ -189,18 +189,20 @@ public class JobTests
 	[Fact]
 	public void ACrashWinsOverAPark_AndAHitAfterParkingIsNoCrash()
 	{
+		MadLevelProfile.SetCompleted("Level 1", false);
 		Play("Level 1");
 		Drive(60);
 		Do("hit cone", "run 3");
 		Assert.True(Find("Game").GetComponent<Game>().carParked);
 		Assert.Equal("Crashed! Try Again.", Label("LblMessage"));
+		Assert.False(MadLevelProfile.IsCompleted("Level 1"));
 		Do("run 125");
 		Assert.Equal("Level1", Application.loadedLevelName);
 		Do("run 1");
 		Drive(60);
 		Do("run 3", "hit cone", "run 1");
 		Assert.Equal("Congratulations!", Label("LblMessage"));
-		Assert.Equal(1, Count("sound: gameover"));
+		Assert.Equal((1, 1), (Count("sound: gameover"), Count("sound: success")));
 	}
 
 	[Fact]
@@ -215,6 +217,10 @@ public class JobTests
 		Do("run 125");
 		Assert.Equal(2, Count("ads: interstitial"));
 		Assert.Equal(("00:59", ""), (Label("LblTime"), Label("LblMessage")));
+		Find("Game").GetComponent<Game>().timeLeft = 3.5f;
+		Drive(60);
+		Do("run 3");
+		Assert.Equal("Out Of Time! Try Again.", Label("LblMessage"));
 	}
 
 	[Fact]
