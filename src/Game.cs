@@ -109,8 +109,7 @@ public class Game : MonoBehaviour {
 			}
 		}
 		
-		string formattedTime = FormatTime();
-		lblTime.text = formattedTime;
+		lblTime.text = FormatTime();
 		
 		if (!carParked){
 			parkingNo.enabled = true;
