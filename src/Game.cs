@@ -146,8 +146,8 @@ public class Game : MonoBehaviour {
 	public void Crashed(){
 		// Guards against repeated calls; the flag resets when the scene reloads.
 		if (!soundcrashed){
-			AudioClip firstAudio = (AudioClip)Resources.Load("gameover", typeof(AudioClip));
-			AudioSource.PlayClipAtPoint(firstAudio, Camera.main.transform.position, 0.1f);
+			AudioClip clip = (AudioClip)Resources.Load("gameover", typeof(AudioClip));
+			AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position, 0.1f);
 			soundcrashed = true;
 		}
 		crashed = true;
@@ -160,8 +160,8 @@ public class Game : MonoBehaviour {
 	public void NextLevel(){
 		if (!soundsucces){
 			SA_Singleton <UM_AdManager>.instance.StartInterstitialAd();
-			AudioClip firstAudio = (AudioClip)Resources.Load("success", typeof(AudioClip));
-			AudioSource.PlayClipAtPoint(firstAudio, Camera.main.transform.position, 0.1f);
+			AudioClip clip = (AudioClip)Resources.Load("success", typeof(AudioClip));
+			AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position, 0.1f);
 			soundsucces = true;
 		}
 		nextLevel = true;
